@@ -18,12 +18,12 @@ namespace DesligarPC.Tests
             return pasta;
         }
 
-        // Mostra uma tela em modo previa e devolve o PNG que ela deixou na pasta.
-        private static string Tela(string pasta, string rodape, string passo)
+        // Mostra uma tela em modo previa e devolve o PNG que ela deixou em Ui.PastaPrevia.
+        private static string Tela(string rodape, string passo)
         {
-            var antes = Directory.GetFiles(pasta);
+            var antes = Directory.GetFiles(Ui.PastaPrevia);
             Ui.Janela("Desligar PC", "Subtitulo", "Destaque", Ui.Verde, new[] { passo, "Outro passo" }, rodape, "OK");
-            return Directory.GetFiles(pasta).Except(antes).Single();
+            return Directory.GetFiles(Ui.PastaPrevia).Except(antes).Single();
         }
 
         private static int Numero(string arquivo)
@@ -58,9 +58,9 @@ namespace DesligarPC.Tests
             Ui.PastaPrevia = PastaNova();
             try
             {
-                var comRodape = Tela(Ui.PastaPrevia, "Rodape", "Passo curto");
-                var semRodape = Tela(Ui.PastaPrevia, "", "Passo curto");
-                var longo = Tela(Ui.PastaPrevia, "Rodape", string.Join(" ", Enumerable.Repeat("passo que quebra em varias linhas", 8)));
+                var comRodape = Tela("Rodape", "Passo curto");
+                var semRodape = Tela("", "Passo curto");
+                var longo = Tela("Rodape", string.Join(" ", Enumerable.Repeat("passo que quebra em varias linhas", 8)));
 
                 Assert.Equal(Numero(comRodape) + 1, Numero(semRodape));
                 Assert.Equal(Numero(semRodape) + 1, Numero(longo));
