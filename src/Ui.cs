@@ -94,9 +94,10 @@ namespace DesligarPC
                     e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
                     using (var b = new SolidBrush(Azul))
                         e.Graphics.FillEllipse(b, 0, 0, 27, 27);
-                    TextRenderer.DrawText(e.Graphics, numero.ToString(),
-                        new Font("Segoe UI Semibold", 10f), new Rectangle(0, 0, 28, 28),
-                        Color.White, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+                    using (var fonteNumero = new Font("Segoe UI Semibold", 10f))
+                        TextRenderer.DrawText(e.Graphics, numero.ToString(),
+                            fonteNumero, new Rectangle(0, 0, 28, 28),
+                            Color.White, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                 };
                 f.Controls.Add(circulo);
                 int largura = 430;
@@ -170,6 +171,7 @@ namespace DesligarPC
             // TopMost keeps the dialog above other windows while the tool runs.
             f.TopMost = true;
             f.ShowDialog();
+            f.Dispose();
         }
     }
 }
