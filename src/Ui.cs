@@ -147,7 +147,7 @@ namespace DesligarPC
 
             // Height sums the button offset below the last content row, the button's height and a
             // bottom margin, so the close button always sits inside the client area.
-            f.ClientSize = new Size(520, y + 6 + 38 + 24);
+            f.ClientSize = new Size(520, y + 6 + btn.Height + 24);
 
             if (PastaPrevia != null)
             {
